@@ -12,7 +12,7 @@ namespace KFdPmaleWCF
         public static ServiceHost Abrir(int puerto)
         {
             ServiceHost host = new ServiceHost(typeof(Servicio));
-            host.AddServiceEndpoint(typeof(IKFdPmaleWCF), new NetTcpBinding(SecurityMode.None),
+            host.AddServiceEndpoint(typeof(IKFdPmaleWCF), new NetTcpBinding(SecurityMode.Transport),
                 "net.tcp://localhost:" + puerto + "/KFdPmaleWCF");
             host.Open();
             return host;

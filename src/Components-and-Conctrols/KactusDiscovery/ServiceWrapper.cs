@@ -10,7 +10,7 @@ namespace KactusDiscovery
         #region Metodos Contructores
         public ServiceWrapper(string servidor, string servicio)
         {
-            ChannelFactory<T> fabrica = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
+            ChannelFactory<T> fabrica = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport),
                 new EndpointAddress("net.tcp://" + servidor + "/" + servicio));
             Channel = fabrica.CreateChannel();
         }
