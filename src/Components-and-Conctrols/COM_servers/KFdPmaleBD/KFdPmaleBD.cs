@@ -20,8 +20,8 @@ namespace KFdPmaleBD
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_servidor;
+        string g_servicio;
         #endregion
         #region Metodos Contructores
         public KFdPmale()
@@ -32,7 +32,7 @@ namespace KFdPmaleBD
         #region Metodos Privados
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_servicio);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
                 throw new COMException(g_Txterror);
         }
@@ -639,11 +639,11 @@ namespace KFdPmaleBD
         #endregion
 
         #region Metodos adicionales
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string servicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<IKFdPmaleWCF>(valueA, valueB).Channel;
+            g_servidor = servidor;
+            g_servicio = servicio;
+            com = new ServiceWrapper<IKFdPmaleWCF>(servidor, servicio).Channel;
         }
         private void OnChannelFaulted(object sender, EventArgs e)
         {

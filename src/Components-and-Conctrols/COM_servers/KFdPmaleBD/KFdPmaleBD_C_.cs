@@ -10,7 +10,7 @@ namespace KFdPmaleBD
     [GuidAttribute("03938442-E494-4E61-9209-F61966397625")]
     public interface IKFdPmale
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string servidor, string servicio);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();
